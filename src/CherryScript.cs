@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CherryScript : MonoBehaviour
+{
+    public Animator anim;
+}

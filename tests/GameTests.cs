@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test plays through the host as a player does: typed commands in, what it printed out.</summary>
+public class GameTests
+{
+    public GameTests()
+    {
+        Reg.musicMute = Reg.soundMute = false;
+    }
+
+    static string run(string commands, bool boot = true)
+    {
+        var output = new StringWriter();
+        Console.SetOut(output);
+        if (boot) Program.boot();
+        Program.run(new StringReader(commands));
+        return output.ToString();
+    }
+
+    static Transform find(string name) => GameObject.Find(name).transform;
+
+    static float[] ys(params string[] names) => names.Select(n => (float)Math.Round(find(n).localPosition.y)).ToArray();
+
+    static string sprite(string name) => (GameObject.Find(name).GetComponent<SpriteRenderer>()?.sprite ?? GameObject.Find(name).GetComponent<Image>().sprite).name;
+
+    [Fact]
+    public void menuSlidesInThenTitleSwingsAndPlayPulses()
+    {
+        run("wait 3");
+        Assert.Equal(new[] { -360f, 250f, 125f, 125f }, ys("Title", "Play", "More", "Credit"));
+        var turns = Enumerable.Range(0, 100).Select(_ => { run("wait 0.02", false); return (find("Title").localEulerAngles.z, find("Play").localScale.x); }).ToList();
+        Assert.Equal(-15, turns.Min(t => t.z), 0);
+        Assert.Equal(15, turns.Max(t => t.z), 0);
+        Assert.Equal(1.4, turns.Min(t => t.x), 2);
+        Assert.Equal(1.5, turns.Max(t => t.x), 2);
+    }
+
+    [Fact]
+    public void playOpensTheLobbyForANewCustomer()
+    {
+        Reg.takeOrder = true;
+        Assert.Contains("scene Loby", run("tap Play"));
+        Assert.False(Reg.takeOrder);
+    }
+
+    [Fact]
+    public void moreSoundsTheButton()
+    {
+        Assert.Contains("SfxSource sounds sfx_button", run("tap More"));
+    }
+
+    [Fact]
+    public void eachCreditPressAddsAPanelToTheCanvas()
+    {
+        run("tap Credit\ntap Credit");
+        var credits = find("Canvas").children.Where(c => c.gameObject.name == "Credits").ToList();
+        Assert.Equal(2, credits.Count);
+        Assert.All(credits, c => Assert.Equal("(0, 0) (1, 1)", $"{c.localPosition} {c.localScale}"));
+    }
+
+}
