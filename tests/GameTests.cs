@@ -66,4 +66,53 @@ public class GameTests
         Assert.All(credits, c => Assert.Equal("(0, 0) (1, 1)", $"{c.localPosition} {c.localScale}"));
     }
 
+    [Fact]
+    public void settingsOpenWithIconsFromRegAndClose()
+    {
+        Reg.musicMute = true;
+        run("tap Setting\nwait 1");
+        Assert.Equal(new[] { -260f, -420f, -100f }, ys("Music", "Sound", "Home"));
+        Assert.Equal("musicOff soundOn", sprite("Music") + " " + sprite("Sound"));
+        run("tap Setting\nwait 1", false);
+        Assert.Equal(new[] { -100f, -100f, -100f }, ys("Music", "Sound", "Home"));
+        run("tap Play\ntap Setting\nwait 1", false);
+        Assert.Equal(new[] { -260f, -420f, -580f }, ys("Music", "Sound", "Home"));
+    }
+
+    [Fact]
+    public void musicTogglesOffAndBackOn()
+    {
+        run("tap Music");
+        Assert.True(Reg.musicMute);
+        Assert.Equal("musicOff", sprite("Music"));
+        Assert.True(GameObject.Find("MusicSource").GetComponent<AudioSource>().mute);
+        run("tap Music", false);
+        Assert.False(Reg.musicMute);
+        Assert.Equal("musicOn", sprite("Music"));
+        Assert.False(GameObject.Find("MusicSource").GetComponent<AudioSource>().mute);
+    }
+
+    [Fact]
+    public void soundTogglesOffAndBackOn()
+    {
+        run("tap Sound");
+        Assert.True(Reg.soundMute);
+        Assert.Equal("soundOff", sprite("Sound"));
+        Assert.DoesNotContain("sounds", run("tap More", false));
+        run("tap Sound", false);
+        Assert.False(Reg.soundMute);
+        Assert.Equal("soundOn", sprite("Sound"));
+        Assert.Contains("sounds sfx_button", run("tap More", false));
+    }
+
+    [Fact]
+    public void homeStopsTheLoopAndGoesToTheMenu()
+    {
+        run("tap Play");
+        var loop = GameObject.Find("LoopSource").GetComponent<AudioSource>();
+        loop.Play();
+        Assert.Contains("scene Mainmenu", run("tap Home", false));
+        Assert.False(loop.isPlaying);
+    }
+
 }
