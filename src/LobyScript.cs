@@ -133,6 +133,7 @@ public class LobyScript : MonoBehaviour
         // Order data is cleared before the shop scene so the ingredient and topping slots start
         // empty.
         Reg.resetData();
+        Reg.takeOrder = true;
         Reg.letsGo("Shoping");
     }
 }

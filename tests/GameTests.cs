@@ -115,4 +115,42 @@ public class GameTests
         Assert.False(loop.isPlaying);
     }
 
+    [Fact]
+    public void newCustomerWalksInSaysHiAndShowsTheOrder()
+    {
+        var output = run("tap Play\nwait 6");
+        Assert.Contains("Customer plays Walk\nSfxSource sounds Hi\nCherry plays Bye\nCustomer plays Bye", output);
+        Assert.Equal(-2, find("Customer").localPosition.x, 2);
+        Assert.Equal(1, find("Bubble").localScale.x, 2);
+    }
+
+    [Fact]
+    public void tappingTheCustomerTakesTheOrder()
+    {
+        run("tap Play\nwait 6");
+        Reg.foodCount = 3;
+        Reg.fruitArr[0, 0] = 2;
+        Assert.Contains("scene Shoping", run("tap Customer", false));
+        Assert.True(Reg.takeOrder);
+        Assert.Equal(0, Reg.foodCount + Reg.fruitArr[0, 0]);
+    }
+
+    [Theory]
+    [InlineData(true, "Like", "Yeay")]
+    [InlineData(false, "Dislike", "Bwek")]
+    public void returningCustomerReactsPaysAndLeaves(bool like, string state, string voice)
+    {
+        run("tap Play");
+        Reg.takeOrder = true;
+        Reg.isLike = like;
+        SceneManager.LoadScene("Loby");
+        var output = run("wait 3.5", false);
+        Assert.Contains($"Customer plays {state}\nSfxSource sounds {voice}\nSfxSource sounds sfx_cashier\nCashier plays on\nSfxSource sounds Bye\nCherry plays Bye\n", output);
+        Assert.InRange(find("Customer").localPosition.x, -1.9f, 12);
+        Assert.Contains("nothing to tap: Customer", run("tap Customer", false));
+        Assert.EndsWith("Customer plays Walk\n", run("wait 2", false));
+        Assert.False(Reg.takeOrder);
+        Assert.InRange(find("Customer").localPosition.x, -12, -3);
+    }
+
 }
