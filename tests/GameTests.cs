@@ -11,6 +11,8 @@ using Xunit;
 /// <summary>Each test plays through the host as a player does: typed commands in, what it printed out.</summary>
 public class GameTests
 {
+    const string toShop = "tap Play\nwait 6\ntap Customer\n";
+
     public GameTests()
     {
         Reg.musicMute = Reg.soundMute = false;
@@ -24,6 +26,8 @@ public class GameTests
         Program.run(new StringReader(commands));
         return output.ToString();
     }
+
+    static string picks(params int[] ids) => string.Concat(ids.Select(id => $"tap Food_{id}\nwait 1\n"));
 
     static Transform find(string name) => GameObject.Find(name).transform;
 
@@ -133,6 +137,36 @@ public class GameTests
         Assert.Contains("scene Shoping", run("tap Customer", false));
         Assert.True(Reg.takeOrder);
         Assert.Equal(0, Reg.foodCount + Reg.fruitArr[0, 0]);
+    }
+
+    [Fact]
+    public void shopTakesFivePicksOneAtATime()
+    {
+        var output = run(toShop + "tap Food_2\nwait 4\ntap Food_1\ntap Food_9\nwait 1\n" + picks(3, 4, 5, 14));
+        Assert.Equal(new[] { 1, 3, 4, 5, 14 }, Reg.ingredients);
+        Assert.Equal(new[] { "Food_1", "Food_3", "Food_4", "Food_5", "Food_14" }, Enumerable.Range(1, 5).Select(i => sprite("Slot_" + i)));
+        Assert.Contains("Cherry plays Happy\nSfxSource sounds Yeay", output);
+        Assert.Contains("Cherry plays Angry\nEyes plays Angry\nSfxSource sounds Bwek", output);
+        Assert.Equal(2, Reg.curColors);
+        Assert.True(Reg.isLike);
+        Assert.EndsWith("Cherry plays Walk\n", output);
+        Assert.Equal(1, find("Next").localScale.x, 2);
+    }
+
+    [Fact]
+    public void threeDislikedIngredientsMeanDislike()
+    {
+        run(toShop + "wait 4\n" + picks(3, 4, 7, 1, 2));
+        Assert.False(Reg.isLike);
+        Assert.Equal(1, Reg.curColors);
+    }
+
+    [Fact]
+    public void shopNextShowsAfterFivePicksAndGoesToTheKitchen()
+    {
+        var output = run(toShop + "wait 4\ntap Next\n" + picks(1, 2, 3, 4, 5) + "tap Next");
+        Assert.Contains("nothing to tap: Next", output);
+        Assert.EndsWith("scene Kitchen\n", output);
     }
 
     [Theory]
