@@ -12,6 +12,7 @@ using Xunit;
 public class GameTests
 {
     const string toShop = "tap Play\nwait 6\ntap Customer\n";
+    static readonly string toKitchen = toShop + "wait 4\n" + picks(7, 8, 9, 1, 2) + "tap Next\nwait 1\n";
 
     public GameTests()
     {
@@ -167,6 +168,35 @@ public class GameTests
         var output = run(toShop + "wait 4\ntap Next\n" + picks(1, 2, 3, 4, 5) + "tap Next");
         Assert.Contains("nothing to tap: Next", output);
         Assert.EndsWith("scene Kitchen\n", output);
+    }
+
+    [Fact]
+    public void kitchenToppingsThenBackToTheLobby()
+    {
+        run(toKitchen);
+        Assert.Equal("Cone_1 Cream_3 Case1_4", $"{sprite("Cone")} {sprite("Cream")} {sprite("Case_4")}");
+        Assert.Equal(0, find("BarCase").localPosition.x, 1);
+        run("tap Case_2\nwait 1", false);
+        Assert.Equal("Case1_2", sprite("CaseCone"));
+        Assert.Equal(2, Reg.curCase);
+        Assert.Equal(1, find("Next").localScale.x, 2);
+        Assert.Contains("Sparkle plays on_3", run("tap Next\nwait 1\ntap Sparkle_3\ntap Next\nwait 1\ntap Fruit_2\ntap Fruit_4\ntap Next\nwait 1\ntap Jelly_1", false));
+        Assert.Equal(-200, find("BarCase").localPosition.x, 1);
+        var fruit = find("Topping").children[1].localPosition;
+        Assert.Equal(new[] { 4, fruit.x, fruit.y }, new[] { Reg.fruitArr[1, 0], Reg.fruitArr[1, 1], Reg.fruitArr[1, 2] });
+        Assert.InRange(fruit.x, -1.3f, 1.3f);
+        Assert.InRange(fruit.y, 0f, 2.5f);
+        Assert.Equal(1, Reg.jellyArr[0, 0]);
+        Assert.Contains("scene Loby", run("tap Next\nwait 1", false));
+    }
+
+    [Fact]
+    public void fifthFruitIsTheLastAndMovesOn()
+    {
+        run(toKitchen + "tap Case_1\ntap Next\nwait 1\ntap Sparkle_1\ntap Next\nwait 1\n" + string.Concat(Enumerable.Repeat("tap Fruit_1\n", 6)) + "wait 1");
+        Assert.Equal(5, find("Topping").children.Count);
+        Assert.Equal(-200, find("BarFruit").localPosition.x, 1);
+        Assert.Equal(0, find("BarJelly").localPosition.x, 1);
     }
 
     [Theory]
