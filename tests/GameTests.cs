@@ -216,5 +216,4 @@ public class GameTests
         Assert.False(Reg.takeOrder);
         Assert.InRange(find("Customer").localPosition.x, -12, -3);
     }
-
 }
