@@ -137,13 +137,13 @@ public class ShopScript : MonoBehaviour
             }
         }
 
-        // Despite the name this is the highest count. Ties go to the later group because the loop
+        // The highest count. Ties go to the later group because the loop
         // keeps overwriting; for example counts {2,2,1,0,0} give colour 2.
-        int minColor = Mathf.Max(arrCount[0], arrCount[1], arrCount[2], arrCount[3], arrCount[4]);
+        int maxColor = Mathf.Max(arrCount[0], arrCount[1], arrCount[2], arrCount[3], arrCount[4]);
 
         for (int i = 0; i < 5; i++)
         {
-            if(minColor == arrCount[i])
+            if(maxColor == arrCount[i])
             {
                 Reg.curColors = i + 1;
             }
