@@ -15,7 +15,7 @@ public static class Reg
     public static int curColors;
     public static int curCone = 1;
     public static int curCase;
-    public static int curSprakle;
+    public static int curSparkle;
 
     // Five toppings each, as {id, x, y}.
     public static float[,] fruitArr = new float[5, 3];
@@ -26,7 +26,7 @@ public static class Reg
         foodCount = 0;
         ingredients = new int[5];
         curCase = 0;
-        curSprakle = 0;
+        curSparkle = 0;
         fruitArr = new float[5, 3];
         jellyArr = new float[5, 3];
     }

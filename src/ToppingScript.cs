@@ -183,14 +183,14 @@ public class ToppingScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Only one sparkle is kept; choosing again replaces Reg.curSprakle and plays the matching
+    /// Only one sparkle is kept; choosing again replaces Reg.curSparkle and plays the matching
     /// on_{id} animation.
     /// </summary>
     public void setSparkle(int id)
     {
         Soundmanager.instance.playSFX("sfx_button");
 
-        Reg.curSprakle = id;
+        Reg.curSparkle = id;
         sparkle.gameObject.SetActive(true);
         sparkle.Play("on_" + id);
 
